@@ -58,6 +58,11 @@ public abstract class SceneTest : IDisposable
         return go;
     }
 
+    protected static T Part<T>(string name, Transform parent) where T : Component
+    {
+        return Child(name, parent).AddComponent<T>();
+    }
+
     protected static AudioClip Clip(string name, float seconds = 1)
     {
         AudioClip clip = AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
@@ -73,7 +78,10 @@ public abstract class SceneTest : IDisposable
     {
         Clip("pant");
         Make<AudioManager>("Audio");
-        Make<UIManager>("UI");
+        if (UIManager.Instance == null)
+        {
+            Make<UIManager>("UI");
+        }
         GameObject root = new GameObject("Player");
         root.SetActive(false);
         root.layer = 30;
