@@ -73,6 +73,27 @@ public class RecipeAndDataTests : SceneTest
     }
 
     [Fact]
+    public void AGroupFindsTheRecipeOfTheIconsAndType()
+    {
+        RecipeGroup group = ScriptableObject.CreateInstance<RecipeGroup>();
+        Assert.Null(group.GetRandomRecipe());
+        Recipe stew = MakeRecipe("stew", Recipe.RecipeType.Cook, "Meat", "Water");
+        Recipe soup = MakeRecipe("soup", Recipe.RecipeType.Cook, "Meat", "Water", "Water");
+        EngineHost.SetField(group, "availableRecipes", new List<Recipe> { soup, stew });
+        List<IconItem> icons = new[] { "Water", "Meat" }.Select(name =>
+        {
+            IconItem icon = new GameObject(name).AddComponent<IconItem>();
+            icon.Initialize(new GarbageItem(name, "d", 1, 1, ItemSize.Zero, "i", "p", 1, WearTypes.None, WearState.Inventory));
+            return icon;
+        }).ToList();
+
+        Assert.Same(stew, group.GetRecipeFor(icons, Recipe.RecipeType.Cook));
+        Assert.Null(group.GetRecipeFor(icons, Recipe.RecipeType.Craft));
+        Assert.Null(group.GetRecipeFor(icons.Take(1).ToList(), Recipe.RecipeType.Cook));
+        Assert.Contains(group.GetRandomRecipe(), new[] { soup, stew });
+    }
+
+    [Fact]
     public void PanelPausesTimeAndTheGearTurnsAnyway()
     {
         UnityEvent onShow = new UnityEvent();
