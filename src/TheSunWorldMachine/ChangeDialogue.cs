@@ -39,7 +39,7 @@ namespace TheSunWorldMachine
       {
         ChangeDialogue.DialogueChanger changer = new ChangeDialogue.DialogueChanger();
         changer.dialogue = dialogue;
-        changer.charactedId = charactedId.Value;
+        changer.charactedId = id;
         EventManager.Instance.OnSaveGame += changer.Save;
       }
       else

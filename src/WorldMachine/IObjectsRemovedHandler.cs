@@ -1,0 +1,10 @@
+namespace WorldMachine
+{
+  /// <summary>
+  /// Told by the state machine after one of its objects was removed.
+  /// </summary>
+  public interface IObjectsRemovedHandler
+  {
+    void OnObjectsCollected();
+  }
+}

@@ -1,0 +1,7 @@
+namespace WorldMachine
+{
+  public interface IOnEnterHandler
+  {
+    void OnEnter(Transition transition);
+  }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using WorldMachine;
+
+namespace WorldMachineDialogueSystem
+{
+  public class DialogueStateMachine : StateMachine
+  {
+    [SerializeField]
+    private string dialogueID;
+
+    public string DialogueID
+    {
+      get
+      {
+        return dialogueID;
+      }
+    }
+  }
+}
