@@ -190,8 +190,16 @@ public class UiTests : GameScene
     [Fact]
     public void PropertiesShowALinePerPropertyAndCloseRunsTheCallback()
     {
+        IconItem pistol = Icon(Pistol(10));
+        pistol.Backlight = true;
+        Offered(pistol);
+        Click("Properties");
+        Assert.Equal(1, properties.GetComponent<CanvasGroup>().alpha);
+        properties.Close();
+        Assert.False(pistol.Backlight);
+
         int closed = 0;
-        UIManager.Instance.ShowPropertiesWindow(Pistol(10).Copy(), () => closed++);
+        UIManager.Instance.ShowPropertiesWindow(pistol.Item, () => closed++);
         ItemPropertiesLine[] lines = properties.GetComponentsInChildren<ItemPropertiesLine>();
         string Line(ItemPropertiesLine line) => string.Join(" ", line.GetComponentsInChildren<Text>().Select(x => x.text));
         Assert.Equal(new[] { "Weight 1", "Price 300", "Caliber 9x21", "Damage 30", "Ammo 10/15" }, lines.Take(5).Select(Line));
