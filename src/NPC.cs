@@ -3,28 +3,28 @@ using WorldMachineDialogueSystem;
 
 public class NPC : MonoBehaviour
 {
-  [SerializeField]
-  private string characterId;
-  [SerializeField]
-  private DialogueStateMachine dialogue;
+    [SerializeField]
+    private string characterId;
+    [SerializeField]
+    private DialogueStateMachine dialogue;
 
-  public string CharacterId
-  {
-    get
+    public string CharacterId
     {
-      return characterId;
+        get
+        {
+            return characterId;
+        }
     }
-  }
 
-  public DialogueStateMachine Dialogue
-  {
-    get
+    public DialogueStateMachine Dialogue
     {
-      return dialogue;
+        get
+        {
+            return dialogue;
+        }
+        set
+        {
+            dialogue = value;
+        }
     }
-    set
-    {
-      dialogue = value;
-    }
-  }
 }
