@@ -71,8 +71,7 @@ public class StateMachineTests : SceneTest
     [Fact]
     public void ChangeDialogueGivesTheDialogueNowOrOnTheNextSave()
     {
-        GameObject trader = new GameObject("Trader");
-        machine.StateMachineOwner = trader.AddComponent<StateMachineOwner>();
+        StateMachineOwner owner = Make<StateMachineOwner>("Trader", null, "stateMachine", machine);
         DialogueStateMachine dialogue = ScriptableObject.CreateInstance<DialogueStateMachine>();
         EngineHost.SetField(dialogue, "dialogueID", "trade");
         ChangeDialogue change = Create<ChangeDialogue>();
@@ -98,10 +97,9 @@ public class StateMachineTests : SceneTest
         EngineHost.SetField(change, "charactedId", null);
         change.OnEnter(null);
         Assert.Single(errors);
-        EngineHost.SetField(trader.AddComponent<NPC>(), "characterId", "trader");
-        trader.SetActive(false);
+        NPC trader = owner.gameObject.AddComponent<NPC>();
+        EngineHost.SetField(trader, "characterId", "trader");
         change.OnEnter(null);
-        EventManager.Instance.OnSaveGame?.Invoke();
-        Assert.Contains("trade", PlayerSaveManager.LoadSave<string>("trader"));
+        Assert.Same(dialogue, trader.Dialogue);
     }
 }

@@ -7,12 +7,20 @@ namespace WorldMachine
   /// </summary>
   public class StateMachineOwner : MonoBehaviour
   {
+    [SerializeField]
+    private StateMachine stateMachine;
+
     public GameObject GameObject
     {
       get
       {
         return gameObject;
       }
+    }
+
+    private void Awake()
+    {
+      stateMachine.StateMachineOwner = this;
     }
   }
 }
