@@ -30,6 +30,7 @@ public static class Program
         }
         GameObject icon = new GameObject("Antirad");
         icon.AddComponent<Image>().sprite = new Sprite();
+        icon.AddComponent<Button>();
         EngineHost.AddResource("Prefabs/Icons/Antirad", icon);
 
         // The scene, built inactive so its serialized fields are set before Awake, as on loading.

@@ -84,6 +84,29 @@ public class IconItem : MonoBehaviour
         }
     }
 
+    private void Awake()
+    {
+        Button button = GetComponent<Button>();
+        if (button != null)
+        {
+            button.onClick.AddListener(OnClick);
+        }
+    }
+
+    /// <summary>
+    /// A tap on the icon highlights it (a weapon's ammo too) and opens the action popup for it.
+    /// </summary>
+    private void OnClick()
+    {
+        Backlight = true;
+        WeaponItem weapon = item as WeaponItem;
+        if (weapon != null)
+        {
+            EventManager.Instance.ItemBacklight(weapon.Ammo, true);
+        }
+        Singleton<ActionPopUp>.Instance.ShowActions(this);
+    }
+
     private void OnDestroy()
     {
         Unsubscribe();

@@ -102,7 +102,9 @@ public abstract class GameScene : SceneTest
     /// </summary>
     protected static IconItem Icon(BaseItem item)
     {
-        Prefab(item.IconPath).AddComponent<Image>().sprite = new Sprite { name = item.Name };
+        GameObject prefab = Prefab(item.IconPath);
+        prefab.AddComponent<Image>().sprite = new Sprite { name = item.Name };
+        prefab.AddComponent<Button>();
         Prefab(item.PickUpPath);
         return Inventory.Instance.CreateIcon(item, false);
     }

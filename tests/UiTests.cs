@@ -14,6 +14,11 @@ public class UiTests : GameScene
     string Offered(IconItem icon)
     {
         popup.ShowActions(icon);
+        return Labels();
+    }
+
+    string Labels()
+    {
         return string.Join(", ", Shown().Select(x => x.GetComponentInChildren<Text>().text));
     }
 
@@ -152,14 +157,16 @@ public class UiTests : GameScene
     }
 
     [Fact]
-    public void ClosingThePopupClearsTheHighlight()
+    public void ClickingAnIconOpensThePopupAndClosingClearsTheHighlight()
     {
         IconItem pistol = Icon(Pistol(10));
-        EventManager.Instance.ItemBacklight(((WeaponItem)pistol.Item).Ammo, false);
-        pistol.Backlight = true;
-        Offered(pistol);
+        IconItem rounds = Icon(Pistol(5).Unload());
+        pistol.GetComponent<Button>().onClick.Invoke();
+        Assert.True(popup.isActive);
+        Assert.Equal("Properties, Wear, Unload, Drop", Labels());
+        Assert.True(pistol.Backlight && rounds.Backlight);
         popup.GetComponentsInChildren<Button>().Single(x => x.name == "Close").onClick.Invoke();
-        Assert.False(pistol.Backlight);
+        Assert.False(pistol.Backlight || rounds.Backlight);
         Assert.False(popup.isActive);
     }
 
