@@ -31,9 +31,6 @@ public sealed class AudioSource : Behaviour
     [field: SerializeField]
     public AudioClip clip { get; set; }
 
-    [field: SerializeField]
-    public float volume { get; set; } = 1f;
-
     public bool isPlaying => remaining > 0f;
 
     public void Play()

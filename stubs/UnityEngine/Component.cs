@@ -31,8 +31,6 @@ public class Component : Object
 
     public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
 
-    public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-
     public void SendMessage(string methodName) => owner.SendMessage(methodName);
 
     public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
@@ -104,10 +102,5 @@ public class MonoBehaviour : Behaviour
     public void StopCoroutine(IEnumerator routine)
     {
         EngineHost.StopCoroutines(this, c => ReferenceEquals(c.routine, routine));
-    }
-
-    public void StopAllCoroutines()
-    {
-        EngineHost.StopCoroutines(this, c => true);
     }
 }

@@ -14,20 +14,15 @@ public static class Mathf
 
     /// <summary>Halves round to even, as Unity's.</summary>
     public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static float Abs(float f) => Math.Abs(f);
-    public static int Abs(int value) => Math.Abs(value);
     public static float Min(float a, float b) => a < b ? a : b;
     public static int Min(int a, int b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
     public static int Max(int a, int b) => a > b ? a : b;
-    public static float Sign(float f) => f >= 0f ? 1f : -1f;
 }
 
 public static class Random
 {
     private static System.Random generator = new System.Random();
-
-    public static void InitState(int seed) => generator = new System.Random(seed);
 
     public static float value => (float)generator.NextDouble();
 
@@ -46,8 +41,6 @@ public static class Time
     public static float timeScale { get; set; } = 1f;
 
     public static float time => (float)EngineHost.scaledTime;
-
-    public static float unscaledTime => (float)EngineHost.unscaledTime;
 }
 
 public enum LogType
@@ -66,10 +59,6 @@ public static class Debug
     public static void LogWarning(object message) => Write(message, LogType.Warning);
 
     public static void LogError(object message) => Write(message, LogType.Error);
-
-    public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-
-    public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 
     /// <summary>An exception from a message or a coroutine, logged as an error.</summary>
     internal static void LogException(Exception e)

@@ -18,11 +18,6 @@ public abstract class UnityEventBase
 
     private List<Delegate> Calls => calls ??= new List<Delegate>();
 
-    public void RemoveAllListeners()
-    {
-        Calls.Clear();
-    }
-
     internal void AddCall(Delegate call)
     {
         Calls.Add(call);

@@ -203,18 +203,6 @@ public sealed class GameObject : Object
         }
     }
 
-    public T GetComponentInParent<T>()
-    {
-        for (Transform t = transform; t is not null; t = t.parentTransform)
-        {
-            if (t.gameObject.activeInTree && t.gameObject.GetComponent<T>() is T found)
-            {
-                return found;
-            }
-        }
-        return default;
-    }
-
     public void SendMessage(string methodName)
     {
         SendMessage(methodName, null);

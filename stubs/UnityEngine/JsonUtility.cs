@@ -57,20 +57,4 @@ public static class JsonUtility
         Serializer.FillNulls(result, 0);
         return result;
     }
-
-    /// <summary>Sets only the fields present in the JSON.</summary>
-    public static void FromJsonOverwrite(string json, object objectToOverwrite)
-    {
-        using JsonDocument document = JsonDocument.Parse(json);
-        FieldInfo[] fields = Serializer.GetSerializedFields(objectToOverwrite.GetType());
-        foreach (JsonProperty property in document.RootElement.EnumerateObject())
-        {
-            FieldInfo field = Array.Find(fields, f => f.Name == property.Name);
-            if (field is not null && !Serializer.RefersToObject(field.FieldType))
-            {
-                field.SetValue(objectToOverwrite, property.Value.Deserialize(field.FieldType, compact));
-            }
-        }
-        Serializer.FillNulls(objectToOverwrite, 0);
-    }
 }

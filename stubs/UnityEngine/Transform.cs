@@ -86,11 +86,6 @@ public class Transform : Component
     {
         localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
     }
-
-    public void Rotate(Vector3 eulers)
-    {
-        localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
-    }
 }
 
 public sealed class RectTransform : Transform

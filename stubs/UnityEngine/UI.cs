@@ -67,8 +67,6 @@ public class Slider : Selectable
     [SerializeField]
     private float m_MaxValue = 1f;
     [SerializeField]
-    private bool m_WholeNumbers;
-    [SerializeField]
     private float m_Value;
     [SerializeField]
     private SliderEvent m_OnValueChanged = new SliderEvent();
@@ -99,16 +97,6 @@ public class Slider : Selectable
         }
     }
 
-    public bool wholeNumbers
-    {
-        get { return m_WholeNumbers; }
-        set
-        {
-            m_WholeNumbers = value;
-            Set(m_Value);
-        }
-    }
-
     public float value
     {
         get { return m_Value; }
@@ -118,10 +106,6 @@ public class Slider : Selectable
     private void Set(float input)
     {
         float clamped = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-        if (m_WholeNumbers)
-        {
-            clamped = Mathf.RoundToInt(clamped);
-        }
         if (clamped != m_Value)
         {
             m_Value = clamped;

@@ -59,8 +59,6 @@ public struct Vector3
 
     public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
@@ -108,35 +106,6 @@ public struct Quaternion
         double half = angle * Math.PI / 360.0;
         float s = (float)Math.Sin(half) / length;
         return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
-    }
-
-    /// <summary>Degrees; applied as Unity does: z, then x, then y.</summary>
-    public static Quaternion Euler(float x, float y, float z)
-    {
-        return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-    }
-
-    public Vector3 eulerAngles
-    {
-        get
-        {
-            double ex = Math.Asin(Math.Clamp(2.0 * (w * x - y * z), -1.0, 1.0));
-            double ey = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-            double ez = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
-            return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
-        }
-    }
-
-    private static float Degrees(double radians)
-    {
-        double degrees = radians * 180.0 / Math.PI % 360.0;
-        return (float)(degrees < 0 ? degrees + 360.0 : degrees);
-    }
-
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float dot = Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1f);
-        return dot > 1f - 1e-6f ? 0f : (float)(Math.Acos(dot) * 360.0 / Math.PI);
     }
 
     internal static Quaternion Inverse(Quaternion q)
@@ -188,11 +157,9 @@ public struct Color
     }
 
     public static Color white => new Color(1f, 1f, 1f, 1f);
-    public static Color black => new Color(0f, 0f, 0f, 1f);
     public static Color red => new Color(1f, 0f, 0f, 1f);
     public static Color green => new Color(0f, 1f, 0f, 1f);
     public static Color yellow => new Color(1f, 0.92f, 0.016f, 1f);
-    public static Color clear => new Color(0f, 0f, 0f, 0f);
 
     /// <summary>Approximate, as Unity's.</summary>
     public static bool operator ==(Color x, Color y)
