@@ -47,6 +47,8 @@ public class Panel : MonoBehaviour
 
     public void ChangeVisibilityState(bool state)
     {
+        bool wasShown = Group.alpha == 1;
+
         // Only alpha and input change. The GameObject stays active, so its scripts keep running
         // while hidden.
         Group.alpha = state ? 1 : 0;
@@ -61,8 +63,12 @@ public class Panel : MonoBehaviour
         }
         else
         {
-            // The current scale is saved before it is zeroed, so Hide can return to it.
-            openTimescale = Time.timeScale;
+            // The current scale is saved before it is zeroed, so Hide can return to it. A panel
+            // that is already shown keeps the scale it saved when it opened.
+            if (!wasShown)
+            {
+                openTimescale = Time.timeScale;
+            }
             Time.timeScale = 0;
             onShow.Invoke();
         }

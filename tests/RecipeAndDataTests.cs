@@ -117,10 +117,11 @@ public class RecipeAndDataTests : SceneTest
         Frames(2, 0.5f);
         Assert.Equal((float)Math.Sin(Math.PI / 4), gear.transform.localRotation.z, 3);
 
+        panel.Show();
         panel.Hide();
         Assert.Equal(0.5f, Time.timeScale);
         Assert.Equal(0, group.alpha);
-        Assert.Equal("show hide ", heard);
+        Assert.Equal("show show hide ", heard);
     }
 
     [Serializable]
