@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Mono.Data.Sqlite;
 
@@ -56,9 +57,9 @@ public class SpecialItem : BaseItem
 
                     float value = 0;
 
-                    // TryParse follows the current culture, so the decimal separator accepted here
-                    // depends on it. Unparsable values are logged and skipped.
-                    if(!float.TryParse(features[1], out value))
+                    // Values use a period decimal whatever the current culture. Unparsable values are
+                    // logged and skipped.
+                    if(!float.TryParse(features[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                     {
                         Debug.LogError("Error in info of the special item. Line index " + i + " " + texts[i]);
                         continue;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -116,6 +117,12 @@ public class ItemTests : SceneTest
         Assert.Equal(3, errors.Count);
         Assert.Empty(new SpecialItem("Empty", "d", 1, 1, size, "i", "p", "", "Prefabs/A", WearTypes.ArmorSlot, WearState.Inventory).Infos.features);
         Assert.Equal(1, item.Copy().Count);
+
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        SpecialItem decimals = new SpecialItem("Artefact", "d", 1, 1, size, "i", "p", "heal=1.5", "Prefabs/A", WearTypes.ArmorSlot, WearState.Inventory);
+        Assert.Equal(1.5f, decimals.Infos.features[0].featureValue);
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]
