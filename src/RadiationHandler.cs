@@ -157,6 +157,13 @@ public class RadiationHandler : MonoBehaviour
 
     void Reset()
     {
+        // Leaving the field on reload stops its blink and sound, with the skin left opaque.
+        StopCoroutine("Blink");
+        StopCoroutine("PlaySound");
+        Color color = skin.color;
+        color.a = 1;
+        skin.color = color;
+
         accumulatedRadiation = previousSaveRadiation;
         radiationTriggerCount = 0;
         inRadiationField = false;

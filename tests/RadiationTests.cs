@@ -102,9 +102,12 @@ public class RadiationTests : SceneTest
         radiation.Irradiate(40);
         Assert.Equal(40, SavedDose());
 
+        radiation.OnEnterRadiationField();
         PlayerSaveManager.AddSave("radiation", 80f);
         EventManager.Instance.OnLevelReloadEnd();
         AssertSkin(Color.red);
+        Frames(4, 0.25f);
+        Assert.False(radiation.GetComponent<AudioSource>().isPlaying);
 
         UIManager.Instance.OnOpenOptionsMenu(true);
         Assert.False(skin.gameObject.activeSelf);
