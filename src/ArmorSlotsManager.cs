@@ -61,7 +61,7 @@ public class ArmorSlotsManager : MonoBehaviour
 
 	private void OnEnable()
 	{
-		SetUnlockedCount (0);
+		SetUnlockedCount (openCount);
 
 		Singleton<Equpment>.Instance.OnCreateItem += OnItemWearedHandler;
 		Singleton<Equpment>.Instance.OnWearItem += OnItemWearedHandler;

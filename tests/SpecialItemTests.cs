@@ -59,6 +59,10 @@ public class SpecialItemTests : GameScene
         IconItem detector = Detector("radiationThreshold=0");
         equpment.AddItem(detector);
         Assert.Equal(WearState.Player, detector.Item.wearState);
+        ArmorSlotsManager manager = equpment.GetComponentInChildren<ArmorSlotsManager>();
+        manager.enabled = false;
+        manager.enabled = true;
+        Assert.Equal(WearState.Player, detector.Item.wearState);
         Sprite unlocked = slots[1].sprite;
         equpment.RemoveItem(suit, () => Inventory.Instance.UpdateIconPosition(suit));
         Assert.NotSame(unlocked, slots[1].sprite);
