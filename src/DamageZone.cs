@@ -106,7 +106,7 @@ public class DamageZone : MonoBehaviour
         while (playerList.Count > 0)
         {
             yield return delay;
-            if (Mathf.Approximately(damage, 0))
+            if (Mathf.Approximately(damage, 0) && Mathf.Approximately(power, 0))
                 continue;
 
             for (int i = 0; i < playerList.Count; ++i)
@@ -114,6 +114,7 @@ public class DamageZone : MonoBehaviour
                 if (playerList[i].FPPlayer.Dead.Active)
                 {
                     playerList.RemoveAt(i);
+                    --i;
                     continue;
                 }
 
