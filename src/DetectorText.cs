@@ -73,6 +73,7 @@ public class DetectorText : MonoBehaviour, IOnSpecialItemCreateHandler
 			}
 
 			detector.OnLevelChanged.AddListener(OnValueChanged);
+			currentDetector = detector;
 		}
 	}
 
@@ -97,15 +98,15 @@ public class DetectorText : MonoBehaviour, IOnSpecialItemCreateHandler
 				currentRandom = Random.Range(-fluctuation * 0.5f, fluctuation * 0.5f);
 			}
 
-			displayValue += currentRandom;
+			float shownValue = displayValue + currentRandom;
 
 			// Clamped so the jitter never shows a negative reading.
-			if(displayValue < 0)
+			if(shownValue < 0)
 			{
-				displayValue = 0;
+				shownValue = 0;
 			}
 
-			Text.text = displayValue.ToString("0.0");
+			Text.text = shownValue.ToString("0.0");
 
 			yield return null;
 		}
