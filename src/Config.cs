@@ -39,7 +39,7 @@ public static class Config
 			return "12x76";
 		case CALIBER._12x7x99:
 			return "12,7x99";
-		case CALIBER._12褏70:
+		case CALIBER._12x70:
 			return "12x70";
 		case CALIBER._5x45x39:
 			return "5,45x39";
@@ -51,15 +51,15 @@ public static class Config
 			return "7,62x51";
 		case CALIBER._7x62x54:
 			return "7,62x54";
-		case CALIBER._7x62褏39:
+		case CALIBER._7x62x39:
 			return "7,62x39";
 		case CALIBER._9x21:
 			return "9x21";
-		case CALIBER._9褏18:
+		case CALIBER._9x18:
 			return "9x18";
-		case CALIBER._9褏19:
+		case CALIBER._9x19:
 			return "9x19";
-		case CALIBER._9褏39:
+		case CALIBER._9x39:
 			return "9x39";
 		}
 

@@ -179,7 +179,7 @@ public class ItemTests : SceneTest
     [Fact]
     public void AmmoNamesForEveryCaliber()
     {
-        Assert.Equal("9x18", Config.GetAmmoName(CALIBER._9褏18));
+        Assert.Equal("9x18", Config.GetAmmoName(CALIBER._9x18));
         Assert.Equal("12,7x99", Config.GetAmmoName(CALIBER._12x7x99));
         Assert.Equal(15, Enum.GetValues<CALIBER>().Select(Config.GetAmmoName).Distinct().Count(x => x != ""));
         Assert.Empty(errors);
