@@ -26,7 +26,7 @@ namespace TheSunWorldMachine
         NPC component = Owner.StateMachineOwner.GameObject.GetComponent<NPC>();
         if (component == null)
         {
-          Debug.LogError((object) ("Can't get NPC component of " + charactedId));
+          Debug.LogError("Can't get NPC component of " + charactedId);
           return;
         }
         id = component.CharacterId;
@@ -34,10 +34,10 @@ namespace TheSunWorldMachine
       // A live NPC gets the dialogue at once. Otherwise the change is written under the character
       // id on the next save, and the changer then unsubscribes itself. Each entry while the NPC is
       // absent adds another changer.
-      NPC npc = Array.Find(FindObjectsOfType<NPC>(), (Predicate<NPC>) (x => x.CharacterId == id));
+      NPC npc = Array.Find(FindObjectsOfType<NPC>(), x => x.CharacterId == id);
       if (npc == null)
       {
-        ChangeDialogue.DialogueChanger changer = new ChangeDialogue.DialogueChanger();
+        DialogueChanger changer = new DialogueChanger();
         changer.dialogue = dialogue;
         changer.charactedId = id;
         EventManager.Instance.OnSaveGame += changer.Save;
@@ -53,7 +53,7 @@ namespace TheSunWorldMachine
 
       public void Save()
       {
-        Debug.Log((object) ("Dialogue change saved for " + charactedId + ". The new dialogue is " + dialogue.DialogueID));
+        Debug.Log("Dialogue change saved for " + charactedId + ". The new dialogue is " + dialogue.DialogueID);
         PlayerSaveManager.AddSave(charactedId, new DialogueSaveData()
         {
           CurrentDialogue = dialogue

@@ -8,7 +8,7 @@ namespace WorldMachine
     {
       get
       {
-        return Owner.Find<NodeEnterBehaviour>((x => x.ContainsEnter(this)));
+        return Owner.Find<NodeEnterBehaviour>(x => x.ContainsEnter(this));
       }
     }
 
@@ -30,7 +30,7 @@ namespace WorldMachine
     /// </summary>
     public void OnObjectsCollected()
     {
-      if (!(Parent == null))
+      if (Parent != null)
         return;
       Delete();
     }
@@ -39,7 +39,7 @@ namespace WorldMachine
     {
       get
       {
-        return Owner.Find<NodeEnterBehaviour>((x => x.ContainsEnter(this)));
+        return Owner.Find<NodeEnterBehaviour>(x => x.ContainsEnter(this));
       }
     }
   }

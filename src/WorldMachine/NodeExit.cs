@@ -12,7 +12,7 @@ namespace WorldMachine
     {
       get
       {
-        return Owner.Find<NodeExitBehaviour>((x => x.ContainsExit(this)));
+        return Owner.Find<NodeExitBehaviour>(x => x.ContainsExit(this));
       }
     }
 
@@ -49,7 +49,7 @@ namespace WorldMachine
       // A refused connection is only logged, not thrown.
       if (!CanBeConnected(enter, transitionType))
       {
-        UnityEngine.Debug.Log((object) "Can't be connected");
+        UnityEngine.Debug.Log("Can't be connected");
       }
       else
       {

@@ -21,7 +21,7 @@ namespace WorldMachine
     {
       if (type == null || !typeof (StateMachineObject).IsAssignableFrom(type) || type.IsAbstract)
       {
-        Debug.LogError((object) ("Can't create state machine object of type " + type));
+        Debug.LogError("Can't create state machine object of type " + type);
         return null;
       }
       StateMachineObject obj = (StateMachineObject) ScriptableObject.CreateInstance(type);

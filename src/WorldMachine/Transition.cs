@@ -22,7 +22,7 @@ namespace WorldMachine
     {
       get
       {
-        return Owner.Find<NodeExit>((x => x.HasTransition(this)));
+        return Owner.Find<NodeExit>(x => x.HasTransition(this));
       }
     }
 
@@ -31,7 +31,7 @@ namespace WorldMachine
     /// </summary>
     public void OnObjectsCollected()
     {
-      if (!(target == null))
+      if (target != null)
         return;
       Delete();
     }
