@@ -32,8 +32,7 @@ public static class DataPrefs
             BinaryFormatter formatter = new BinaryFormatter();
 			using (FileStream file = new FileStream(path, FileMode.Open))
             {
-                T deserialized = (T)formatter.Deserialize(file);
-                return (deserialized);
+                return (T)formatter.Deserialize(file);
             }
         }
 
@@ -93,9 +92,7 @@ public static class DataPrefs
             {
                 using (FileStream stream = new FileStream(path, FileMode.Open))
                 {
-                    T data = (T) formatter.Deserialize(stream);
-
-                    return data;
+                    return (T) formatter.Deserialize(stream);
                 }
             }
             catch(Exception e)
@@ -146,9 +143,7 @@ public static class DataPrefs
         {
             using (FileStream stream = new FileStream(path, FileMode.Open))
             {
-                T data = (T) formatter.Deserialize(stream);
-
-                return data;
+                return (T) formatter.Deserialize(stream);
             }
         }
 
@@ -165,8 +160,7 @@ public static class DataPrefs
         BinaryFormatter formatter = new BinaryFormatter();
         using (MemoryStream stream = new MemoryStream(asset.bytes))
         {
-            T loadedClass = (T) formatter.Deserialize(stream);
-            return loadedClass;
+            return (T) formatter.Deserialize(stream);
         }
     }
 }

@@ -15,8 +15,7 @@ public class RecipesHolder : MonoBehaviour
     public Recipe GetRecipe(int index)
     {
         var recipeID = data.FoundRecipes[index];
-        var recipe = Recipe.GetRecipeByID(recipeID);
-        return recipe;
+        return Recipe.GetRecipeByID(recipeID);
     }
 
     [Serializable]

@@ -64,8 +64,7 @@ namespace WorldMachine
     protected void SetTrasitionTarget(NodeEnter target, Transition transition)
     {
       // Sets the private field by its name, so renaming Transition.target breaks every connection.
-      System.Reflection.FieldInfo fieldInfoFullHierarchy = ReflectionHelper.GetFieldInfoFullHierarchy("target", typeof (Transition));
-      fieldInfoFullHierarchy.SetValue(transition, target);
+      ReflectionHelper.GetFieldInfoFullHierarchy("target", typeof (Transition)).SetValue(transition, target);
     }
 
     protected abstract Transition DoConnect(NodeEnter enter, Type transitionType);
@@ -73,8 +72,7 @@ namespace WorldMachine
     protected virtual Transition CreateTransition(Type type)
     {
       // The owner creates the object, so the transition belongs to the same state machine.
-      Transition transition = Owner.CreateStateMachineObject(type) as Transition;
-      return transition;
+      return Owner.CreateStateMachineObject(type) as Transition;
     }
 
     public abstract bool HasTransition(Transition transition);
