@@ -85,9 +85,9 @@ public class ActionPopUp : MonoBehaviour
                 Singleton<UIManager>.Instance.DisableShopBacklight(curIcon);
                 break;
         }
-        WeaponItem _weapon = curIcon.Item as WeaponItem;
-        if (_weapon != null)
-            EventManager.Instance.ItemBacklight(_weapon.Ammo, false);
+        WeaponItem weapon = curIcon.Item as WeaponItem;
+        if (weapon != null)
+            EventManager.Instance.ItemBacklight(weapon.Ammo, false);
     }
 
     public void ShowActions(IconItem icon)

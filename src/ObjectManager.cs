@@ -83,9 +83,7 @@ public class ObjectManager
             modifyedPath = modifyedPath.Substring(0, dotIndex);
         }
 
-        GameObject temp = ResourcesLoader.Load<GameObject>(modifyedPath);
-
-        return temp;
+        return ResourcesLoader.Load<GameObject>(modifyedPath);
     }
 
     /// <summary>
@@ -99,19 +97,19 @@ public class ObjectManager
             return null;
         }
 
-        GameObject temp = null;
+        GameObject prefab = null;
 
-        if (prefabCache.TryGetValue(path, out temp))
+        if (prefabCache.TryGetValue(path, out prefab))
         {
-            return GameObject.Instantiate(temp);
+            return GameObject.Instantiate(prefab);
         }
 
-        temp = GetPrefab(path);
+        prefab = GetPrefab(path);
 
-        if (temp != null)
+        if (prefab != null)
         {
-            prefabCache.Add(path, temp);
-            return GameObject.Instantiate(temp);
+            prefabCache.Add(path, prefab);
+            return GameObject.Instantiate(prefab);
         }
 
         Debug.LogError("Can't load GameObject at path: " + path);
